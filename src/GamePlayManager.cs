@@ -114,7 +114,7 @@ public class GamePlayManager : MonoBehaviour {
 			steeringCheck = false;
 			changeControlsBtn.GetComponent<Image>().sprite = ButtonBtn;
 		} else {
-			RCC_Settings.instance.useSteeringWheelForSteering = false;
+			RCC_Settings.Instance.useSteeringWheelForSteering = false;
 			steeringCheck = true;
 			changeControlsBtn.GetComponent<Image>().sprite = steeringBtn;
 		}
@@ -207,20 +207,25 @@ public void  showAdmobRewardedVideo () {
 	}
 	void Update () {
 		updateGUI();
-// Characters 1 and 2 fail at 7 hits, the others at 9. The test is ==, so a count that skips past
-// the limit never fails. oneTimeCheck stops a second GameOver being scheduled.
+// Characters 1 and 2 fail at 7 hits, the others at 9; >= also catches hits that arrive together.
+// oneTimeCheck stops a second GameOver being scheduled.
 if (GameConstants.activeCharacter <3){
-		if (GameConstants.hitCount == 7 && !oneTimeCheck ) {
+		if (GameConstants.hitCount >= 7 && !oneTimeCheck ) {
 			Invoke ("GameOver", 3.0f);
 			oneTimeCheck = true;
 		}
 }else {
-	if (GameConstants.hitCount == 9 && !oneTimeCheck  ) {
+	if (GameConstants.hitCount >= 9 && !oneTimeCheck  ) {
 		Invoke ("GameOver", 3.0f);
 		oneTimeCheck = true;
 	}
 
 }
+		// A broken chain (ChainBreak) fails the level the same way.
+		if (GameConstants.isLevelFail && !oneTimeCheck) {
+			Invoke ("GameOver", 3.0f);
+			oneTimeCheck = true;
+		}
 	}
 
 	public void ShowRewardedAd()
@@ -431,8 +436,8 @@ loading.SetActive (true);
 		completionText.text = "Level Complete Reward: \t\t 1000" + "\n" + "Points Deducted: \t\t\t\t\t " + GameConstants.parkingCount + "\n\nTotal Points Rewarded: \t\t "+ (1000-GameConstants.parkingCount);
 		PlayerPrefs.SetInt (GameConstants.currency, PlayerPrefs.GetInt(GameConstants.currency)+ (1000-GameConstants.parkingCount));
 		listener.enabled = false;
-		// nextLevel has not run yet here, so activeLevel-1 is the level before the one finished.
-		Analytics.LogLevelComplete (GameConstants.activeLevel-1);
+		// nextLevel has not run yet here, so activeLevel is the level just finished.
+		Analytics.LogLevelComplete (GameConstants.activeLevel);
 		levelCompletePanel.SetActive (true);
 		GameConstants.isLevelComplete = true;
 		nextLevel ();

@@ -35,7 +35,7 @@ public class OrbitCam: MonoBehaviour {
 			Quaternion toRotation = Quaternion.Euler(rotationXAxis, rotationYAxis, 0);
 			Quaternion rotation = toRotation;
 
-			Vector3 negDistance = new Vector3(0.0f, 0.0f, -xSpeed);
+			Vector3 negDistance = new Vector3(0.0f, 0.0f, -distance);
 			Vector3 position = rotation * negDistance + target.position;
 
 			transform.rotation = rotation;

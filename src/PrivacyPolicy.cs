@@ -6,6 +6,7 @@ public class PrivacyPolicy : MonoBehaviour {
 	public string privacyLink;
 
 	void Start () {
+		GameConstants.privacyCount++;
 		if (PlayerPrefs.GetInt (GameConstants.privacy) == 1) {
 			GameConstants.policyPanelOn = true;
 			privacyPanel.SetActive (false);

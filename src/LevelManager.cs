@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The level's manager object; GamePlayManager holds it in lm.
+/// </summary>
+public class LevelManager : MonoBehaviour {
+
+}
