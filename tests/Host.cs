@@ -7,12 +7,12 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Plays Unity's part for a test: an empty engine, the game's constants as at launch, the log
-/// captured, and scripts placed on objects with the fields a scene would set.
+/// Plays Unity's part for a test: an empty engine, the game's constants as at launch and the log
+/// captured. Scenes (the example's) places scripts with the fields a scene would set.
 /// </summary>
 public abstract class Host
 {
-	readonly StringWriter log = new StringWriter();
+	readonly StringWriter log = new StringWriter ();
 
 	protected Host () {
 		Engine.Reset ();
@@ -24,23 +24,8 @@ public abstract class Host
 		return log.ToString ().Contains (text);
 	}
 
-	/// <summary>
-	/// The script on its own object; each unset GameObject field gets a hidden object (panels start
-	/// hidden), each unset engine component field (Text, AudioSource...) an object holding one.
-	/// </summary>
 	protected static T Make<T> (string tag = "Untagged") where T : Component {
-		var script = new GameObject (typeof(T).Name) { tag = tag }.AddComponent<T> ();
-		foreach (var field in typeof(T).GetFields ()) {
-			if (field.GetValue (script) != null) continue;
-			if (field.FieldType == typeof(GameObject)) {
-				var obj = new GameObject (field.Name);
-				obj.SetActive (false);
-				field.SetValue (script, obj);
-			} else if (field.FieldType.IsSubclassOf (typeof(Behaviour)) && field.FieldType.Assembly == typeof(GameObject).Assembly) {
-				field.SetValue (script, new GameObject (field.Name).AddComponent (field.FieldType));
-			}
-		}
-		return script;
+		return Scenes.Place<T> (typeof(T).Name, tag);
 	}
 
 	protected static GameObject[] Objects (int count) {
@@ -49,9 +34,9 @@ public abstract class Host
 		return objects;
 	}
 
-	/// <summary>The GamePlay scene's manager, with the music object that Awake turns down.</summary>
+	/// <summary>The GamePlay scene, with the main menu's Music object that Awake turns down.</summary>
 	protected static GamePlayManager Level () {
 		new GameObject ("Music") { tag = "Music" }.AddComponent<AudioSource> ();
-		return Make<GamePlayManager> ();
+		return Scenes.GamePlay ();
 	}
 }

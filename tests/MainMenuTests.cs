@@ -3,16 +3,10 @@ using Xunit;
 
 public class MainMenuTests : Host
 {
-	MainMenu Menu () {
-		var menu = Make<MainMenu> ();
-		menu.cars = Objects (5);
-		return menu;
-	}
-
 	[Fact] // job 1
 	public void MenuOpensOnFirstLaunch () {
 		PlayerPrefs.SetInt (GameConstants.removeAds, 1);
-		var menu = Menu ();
+		var menu = Scenes.MainMenu ();
 		menu.removeAdsBtn.SetActive (true);
 		Engine.Run (0.04f);
 		Assert.Equal (1, PlayerPrefs.GetInt (GameConstants.unlockedLevels));

@@ -1,0 +1,82 @@
+using UnityEngine;
+
+/// <summary>
+/// Builds each scene's objects with the fields the scene sets, as Unity does when it loads a scene
+/// file. No scene file exists here: these are the scenes' plainest working form.
+/// </summary>
+public static class Scenes {
+
+	/// <summary>
+	/// The script on a new object. Each unset GameObject field gets a new hidden object (panels start
+	/// hidden) and each unset engine component field (Text, AudioSource, Image...) a new object holding
+	/// one, as the scene's references would.
+	/// </summary>
+	public static T Place<T> (string name, string tag = "Untagged") where T : Component {
+		var script = new GameObject (name) { tag = tag }.AddComponent<T> ();
+		foreach (var field in typeof(T).GetFields ()) {
+			if (field.GetValue (script) != null) continue;
+			if (field.FieldType == typeof(GameObject)) {
+				var obj = new GameObject (field.Name);
+				obj.SetActive (false);
+				field.SetValue (script, obj);
+			} else if (field.FieldType.IsSubclassOf (typeof(Behaviour)) && field.FieldType.Assembly == typeof(GameObject).Assembly) {
+				field.SetValue (script, new GameObject (field.Name).AddComponent (field.FieldType));
+			}
+		}
+		return script;
+	}
+
+	/// <summary>An object that the host's collisions use: a Rigidbody and a Collider.</summary>
+	public static GameObject Body (string name, string tag) {
+		var body = new GameObject (name) { tag = tag };
+		body.AddComponent<Rigidbody> ();
+		body.AddComponent<Collider> ();
+		return body;
+	}
+
+	public static MainMenu MainMenu () {
+		var music = new GameObject ("Music") { tag = "Music" };
+		music.AddComponent<AudioSource> ();
+		music.AddComponent<BgSoundController> ();
+		new GameObject ("RewardedVideo").AddComponent<RewardedVideo> ();
+		var menu = Place<MainMenu> ("MainMenu");
+		menu.cars = new GameObject[5];
+		for (int i = 0; i < menu.cars.Length; i++) {
+			menu.cars[i] = new GameObject ("Car" + (i + 1));
+		}
+		var policy = Place<PrivacyPolicy> ("PrivacyPolicy");
+		policy.privacyPanel.SetActive (true);
+		policy.privacyLink = "https://example.com/privacy-policy";
+		return menu;
+	}
+
+	public static ModeSelection ModeSelection () {
+		return Place<ModeSelection> ("ModeSelection");
+	}
+
+	/// <summary>
+	/// The level: GamePlayManager, the player, the briefing, the timer, a breakable car part, a pole
+	/// and the end of the course. The Music object of the main menu is still there.
+	/// </summary>
+	public static GamePlayManager GamePlay () {
+		var gpm = Place<GamePlayManager> ("GamePlayManager");
+		gpm.player = Body ("Player", "Player");
+		gpm.mainCam.SetActive (true);
+		gpm.mainCanvas.SetActive (true);
+		gpm.lm = Place<LevelManager> ("LevelManager");
+		gpm.time = Place<Timer> ("Timer");
+		gpm.time.gpm = gpm;
+		gpm.dialogScript = Place<DialogScript> ("Dialog");
+		gpm.dialogScript.gpm = gpm;
+		gpm.dialogScript.gameObject.AddComponent<Animator> ();
+		var part = Place<DestructibleParts> ("CarPart", "part");
+		part.gameObject.AddComponent<MeshCollider> ().isTrigger = true;
+		part.gameObject.AddComponent<Rigidbody> ().isKinematic = true;
+		part.transform.parent = gpm.player.transform;
+		Body ("Pole", "pole");
+		var end = Place<Obstacles> ("End", "End");
+		end.gpm = gpm;
+		end.gameObject.AddComponent<MeshRenderer> ();
+		return gpm;
+	}
+}
