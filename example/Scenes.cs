@@ -45,7 +45,6 @@ public static class Scenes {
 			menu.cars[i] = new GameObject ("Car" + (i + 1));
 		}
 		var policy = Place<PrivacyPolicy> ("PrivacyPolicy");
-		policy.privacyPanel.SetActive (true);
 		policy.privacyLink = "https://example.com/privacy-policy";
 		return menu;
 	}

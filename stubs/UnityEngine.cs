@@ -203,6 +203,7 @@ namespace UnityEngine
     {
         public const double FrameTime = 0.02;
         static List<(double due, MonoBehaviour owner, Action call)> timers = new List<(double, MonoBehaviour, Action)>();
+        static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         internal static string sceneName = "";
 
         /// <summary>Plays frames of 0.02 s until that much time has passed.</summary>
@@ -274,7 +275,8 @@ namespace UnityEngine
         /// <summary>Calls a script's own method by name, public or private, logging what it throws as Unity does.</summary>
         internal static void Send(MonoBehaviour b, string method, bool invoked = false)
         {
-            var m = b.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (!methods.TryGetValue((b.GetType(), method), out var m))
+                methods[(b.GetType(), method)] = m = b.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             if (m == null || m.GetParameters().Length > 0)
             {
                 if (invoked)

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 // Engine state is static: one test at a time.
@@ -20,8 +21,12 @@ public abstract class Host
 		Console.SetOut (log);
 	}
 
+	protected int Count (string text) {
+		return log.ToString ().Split (text).Length - 1;
+	}
+
 	protected bool Logged (string text) {
-		return log.ToString ().Contains (text);
+		return Count (text) > 0;
 	}
 
 	protected static T Make<T> (string tag = "Untagged") where T : Component {
@@ -34,8 +39,23 @@ public abstract class Host
 		return objects;
 	}
 
+	/// <summary>
+	/// Hands each product to onSuccess in a new scene, as the store would on a purchase, and checks
+	/// the prefs it sets: remove ads, the cars (car1 and car6) and the unlocked levels.
+	/// </summary>
+	protected static void DeliverEach (string store, System.Func<System.Action<Sdkbox.Product>> scene) {
+		foreach (var (id, ads, cars, levels) in new[] { ("android.test.purchased", 1, 1, 60), (store + "removeads", 1, 0, 0),
+			(store + "unlockselection", 0, 1, 0), (store + "unlocklevels", 0, 0, 60), (store + "unlockall", 1, 1, 60), ("unknown", 1, 0, 0) }) {
+			Engine.Reset ();
+			scene () (new Sdkbox.Product { name = id, id = id });
+			Assert.Equal ((ads, cars, cars, levels), (PlayerPrefs.GetInt (GameConstants.removeAds), PlayerPrefs.GetInt (GameConstants.car1),
+				PlayerPrefs.GetInt (GameConstants.car6), PlayerPrefs.GetInt (GameConstants.unlockedLevels)));
+		}
+	}
+
 	/// <summary>The GamePlay scene, with the main menu's Music object that Awake turns down.</summary>
 	protected static GamePlayManager Level () {
+		SceneManager.LoadScene ("GamePlay");
 		new GameObject ("Music") { tag = "Music" }.AddComponent<AudioSource> ();
 		return Scenes.GamePlay ();
 	}
