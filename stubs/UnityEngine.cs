@@ -240,7 +240,7 @@ namespace UnityEngine
             }
             Each(live, "FixedUpdate");
             Each(live, "Update");
-            var due = timers.Where(t => t.due <= Time.now + 1e-9).OrderBy(t => t.due).ToList();
+            var due = timers.Where(t => t.due <= Time.now + 1e-5).OrderBy(t => t.due).ToList();
             timers.RemoveAll(due.Contains);
             foreach (var t in due.Where(t => t.owner == null || !t.owner.destroyed))
                 t.call();

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -13,11 +15,13 @@ using Xunit;
 /// </summary>
 public abstract class Host
 {
+	static readonly FieldInfo[] constants = typeof(GameConstants).GetFields ();
+	static readonly object[] atLaunch = constants.Select (field => field.GetValue (null)).ToArray ();
 	readonly StringWriter log = new StringWriter ();
 
 	protected Host () {
 		Engine.Reset ();
-		typeof(GameConstants).TypeInitializer.Invoke (null, null);
+		for (int i = 0; i < constants.Length; i++) constants[i].SetValue (null, atLaunch[i]);
 		Console.SetOut (log);
 	}
 
