@@ -14,16 +14,9 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    public class Reward : EventArgs
-    {
-        public string Type;
-        public double Amount;
-    }
+    public class Reward : EventArgs { }
 
-    public class AdFailedToLoadEventArgs : EventArgs
-    {
-        public string Message;
-    }
+    public class AdFailedToLoadEventArgs : EventArgs { }
 
     public class RewardBasedVideoAd
     {
@@ -45,7 +38,7 @@ namespace GoogleMobileAds.Api
             if (loaded)
                 OnAdLoaded?.Invoke(this, EventArgs.Empty);
             else
-                OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No network" });
+                OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs());
         }
 
         public bool IsLoaded() => loaded;
@@ -54,7 +47,7 @@ namespace GoogleMobileAds.Api
         {
             loaded = adAvailable = false;
             Debug.Log("AdMob rewarded video shown");
-            OnAdRewarded?.Invoke(this, new Reward { Type = "coins", Amount = 1 });
+            OnAdRewarded?.Invoke(this, new Reward());
         }
 
         internal static void Reset() => instance = null;

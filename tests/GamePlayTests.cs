@@ -105,10 +105,7 @@ public class GamePlayTests : Host
 		Engine.Run (5);
 		Assert.Equal (0, gpm.damageTxtPOS.transform.childCount);
 		GameConstants.hitCount = 7;
-		Engine.Run (2.98f);
-		Assert.False (gpm.levelFailPanel.activeSelf);
-		Engine.Run (0.04f);
-		Assert.True (gpm.levelFailPanel.activeSelf);
+		FailsAfter (gpm, 3.02f);
 	}
 
 	[Fact] // job 22
@@ -127,10 +124,7 @@ public class GamePlayTests : Host
 		Assert.Same (obstacle.materialToRender, renderer.material);
 		Engine.Run (0.5f);
 		Assert.Same (own, renderer.material);
-		Engine.Run (2.48f);
-		Assert.False (gpm.levelFailPanel.activeSelf);
-		Engine.Run (0.02f);
-		Assert.True (gpm.levelFailPanel.activeSelf);
+		FailsAfter (gpm, 2.5f);
 	}
 
 	[Fact] // job 23

@@ -57,6 +57,14 @@ public abstract class Host
 		}
 	}
 
+	/// <summary>The level fails that many seconds from now, not a frame sooner.</summary>
+	protected static void FailsAfter (GamePlayManager gpm, float seconds) {
+		Engine.Run (seconds - 0.02f);
+		Assert.False (gpm.levelFailPanel.activeSelf);
+		Engine.Run (0.02f);
+		Assert.True (gpm.levelFailPanel.activeSelf);
+	}
+
 	/// <summary>The GamePlay scene, with the main menu's Music object that Awake turns down.</summary>
 	protected static GamePlayManager Level () {
 		SceneManager.LoadScene ("GamePlay");

@@ -64,12 +64,10 @@ public class LevelObjectsTests : Host
 		Engine.Run (1);
 		truck.OnCollisionEnter (new Collision (new GameObject ("car") { tag = "Enemy" }));
 		Assert.Equal (6, gpm.time.timeLeft, 3);
-		Engine.Run (5.98f);
-		Assert.False (gpm.levelFailPanel.activeSelf);
-		Engine.Run (0.02f);
+		FailsAfter (gpm, 6);
 		Time.timeScale = 1;
 		Engine.Run (1);
-		Assert.True (gpm.levelFailPanel.activeSelf && Count ("Fail GamePlay") == 1);
+		Assert.Equal (1, Count ("Fail GamePlay"));
 	}
 
 	static GameObject Path (params float[] xs) {
