@@ -134,7 +134,7 @@ namespace UnityEngine
                 foreach (var b in components.OfType<MonoBehaviour>().Where(b => b.enabled).ToList())
                     Engine.Send(b, "OnDisable");
             foreach (var child in transform.children.ToList())
-                child.gameObject.Kill(false);
+                child.gameObject.Kill(disable);
             destroyed = true;
             components.ForEach(c => c.destroyed = true);
             transform.parent = null;
@@ -232,7 +232,7 @@ namespace UnityEngine
         {
             Time.delta = FrameTime * Time.timeScale;
             Time.now += Time.delta;
-            var live = GameObject.all.SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
+            var live = Behaviours();
             foreach (var b in live.Where(b => !b.started && Ready(b)))
             {
                 b.started = true;
@@ -248,6 +248,8 @@ namespace UnityEngine
             Each(live.Where(b => b.gameObject.GetComponent<Animator>() != null).ToList(), "OnAnimatorIK");
             Input.EndFrame();
         }
+
+        internal static List<MonoBehaviour> Behaviours() => GameObject.all.SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
 
         static bool Ready(MonoBehaviour b) => !b.destroyed && b.enabled && b.gameObject.activeInHierarchy;
 

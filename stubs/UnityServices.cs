@@ -42,7 +42,7 @@ namespace UnityEngine
 
         public static void Quit()
         {
-            foreach (var b in GameObject.all.SelectMany(g => g.components).OfType<MonoBehaviour>().ToList())
+            foreach (var b in Engine.Behaviours())
                 Engine.Send(b, "OnApplicationQuit");
             Debug.Log("Application quit");
         }
