@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// Builds each scene's objects with the fields the scene sets, as Unity does when it loads a scene
@@ -40,6 +41,7 @@ public static class Scenes {
 		music.AddComponent<BgSoundController> ();
 		new GameObject ("RewardedVideo").AddComponent<RewardedVideo> ();
 		var menu = Place<MainMenu> ("MainMenu");
+		menu.removeAdsBtn.SetActive (true);
 		menu.cars = new GameObject[5];
 		for (int i = 0; i < menu.cars.Length; i++) {
 			menu.cars[i] = new GameObject ("Car" + (i + 1));
@@ -53,15 +55,32 @@ public static class Scenes {
 		return Place<ModeSelection> ("ModeSelection");
 	}
 
+	/// <summary>The character selection: the script browses seven characters.</summary>
+	public static CharacterSelection CharacterSelection () {
+		var selection = Place<CharacterSelection> ("CharacterSelection");
+		selection.characters = new GameObject[7];
+		for (int i = 0; i < selection.characters.Length; i++) {
+			selection.characters[i] = new GameObject ("Character" + (i + 1));
+		}
+		return selection;
+	}
+
 	/// <summary>
 	/// The level: GamePlayManager, the player, the briefing, the timer, a breakable car part, a pole
-	/// and the end of the course. The Music object of the main menu is still there.
+	/// and the end of the course. The Music and RewardedVideo objects of the main menu are still there.
 	/// </summary>
 	public static GamePlayManager GamePlay () {
 		var gpm = Place<GamePlayManager> ("GamePlayManager");
 		gpm.player = Body ("Player", "Player");
 		gpm.mainCam.SetActive (true);
 		gpm.mainCanvas.SetActive (true);
+		gpm.nextBtn.SetActive (true);
+		gpm.changeControlsBtn.SetActive (true);
+		gpm.changeControlsBtn.AddComponent<Image> ();
+		gpm.steeringBtn = new Sprite ();
+		gpm.ButtonBtn = new Sprite ();
+		gpm.damageTxt.SetActive (true);
+		gpm.damageTxtPOS.SetActive (true);
 		gpm.lm = Place<LevelManager> ("LevelManager");
 		gpm.time = Place<Timer> ("Timer");
 		gpm.time.gpm = gpm;

@@ -482,11 +482,11 @@ public class CharacterSelection : MonoBehaviour
                 PlayerPrefs.SetInt(GameConstants.car4, 1);
                 PlayerPrefs.SetInt(GameConstants.car5, 1);
                 PlayerPrefs.SetInt(GameConstants.car6, 1);
-                lockImg.SetActive(false);
                 toggleConfirmationPanel(false);
                 toggleCompletionPanel(false);
                 hideCompletionPanel2();
                 toggleStorePanel(false);
+                lockImg.SetActive(false);
                 unlockBtn.SetActive(false);
                 selectBtn.SetActive(true);
                 PlayerPrefs.SetInt(GameConstants.unlockedLevels, 60);
@@ -513,11 +513,11 @@ public class CharacterSelection : MonoBehaviour
                 PlayerPrefs.SetInt(GameConstants.car5, 1);
                 PlayerPrefs.SetInt(GameConstants.car6, 1);
                 PlayerPrefs.Save();
-                lockImg.SetActive(false);
                 toggleConfirmationPanel(false);
                 toggleCompletionPanel(false);
                 hideCompletionPanel2();
                 toggleStorePanel(false);
+                lockImg.SetActive(false);
                 unlockBtn.SetActive(false);
                 selectBtn.SetActive(true);
 
@@ -543,11 +543,11 @@ public class CharacterSelection : MonoBehaviour
                 PlayerPrefs.SetInt(GameConstants.car4, 1);
                 PlayerPrefs.SetInt(GameConstants.car5, 1);
                 PlayerPrefs.SetInt(GameConstants.car6, 1);
-                lockImg.SetActive(false);
                 toggleConfirmationPanel(false);
                 toggleCompletionPanel(false);
                 hideCompletionPanel2();
                 toggleStorePanel(false);
+                lockImg.SetActive(false);
                 unlockBtn.SetActive(false);
                 selectBtn.SetActive(true);
                 PlayerPrefs.SetInt(GameConstants.unlockedLevels, 60);

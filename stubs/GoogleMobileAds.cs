@@ -1,6 +1,6 @@
 // Stand-in for AdMob's rewarded video (GoogleMobileAds.Api), an ad network: no ad is ever shown.
 // LoadAd fails as with no network, unless the host's own call has made an ad available: then it
-// loads, and Show rewards the player.
+// loads, and Show rewards the player; Show with nothing loaded does nothing.
 using System;
 using UnityEngine;
 
@@ -45,6 +45,8 @@ namespace GoogleMobileAds.Api
 
         public void Show()
         {
+            if (!loaded)
+                return;
             loaded = adAvailable = false;
             Debug.Log("AdMob rewarded video shown");
             OnAdRewarded?.Invoke(this, new Reward());

@@ -31,7 +31,7 @@ namespace UnityEngine
         public Vector3 forward => rotation * Vector3.forward;
         public Vector3 right => rotation * Vector3.right;
 
-        public void LookAt(Transform target) => LookAt(target.position);
+        public void LookAt(Transform target) { if (target) LookAt(target.position); }
 
         public void LookAt(Vector3 worldPosition)
         {

@@ -53,6 +53,9 @@ public class CameraEffectsTests : Host
 		Near (new Vector3 (-10, 0, 0), circler.transform.position);
 		Near (Vector3.right, circler.transform.forward);
 		Near (new Vector3 (0, 0, -1), looker.transform.forward);
+		looker.target = null;
+		Engine.Run (0.04f);
+		Near (new Vector3 (0, 0, -1), looker.transform.forward);
 	}
 
 	static int Lit (GameObject[] objects) {

@@ -5,15 +5,9 @@ using Xunit;
 
 public class CharacterSelectionTests : Host
 {
-	static CharacterSelection Selection () {
-		var selection = Make<CharacterSelection> ();
-		selection.characters = Objects (7);
-		return selection;
-	}
-
 	[Fact] // job 11
 	public void BrowseCharactersLockedByCars () {
-		var selection = Selection ();
+		var selection = Scenes.CharacterSelection ();
 		Engine.Run (0.02f);
 		PlayerPrefs.SetInt (GameConstants.car6, 1);
 		selection.prevCar ();
@@ -28,7 +22,7 @@ public class CharacterSelectionTests : Host
 
 	[Fact] // job 12
 	public void UnlockCharacterOpensItsPanel () {
-		var selection = Selection ();
+		var selection = Scenes.CharacterSelection ();
 		selection.currentCharacter = 2;
 		selection.unlockCharacter ();
 		Assert.True (selection.confirmationPanel.activeSelf);
@@ -49,7 +43,7 @@ public class CharacterSelectionTests : Host
 
 	[Fact] // job 13
 	public void UnlockByRewardedAd () {
-		var selection = Selection ();
+		var selection = Scenes.CharacterSelection ();
 		var noReward = "No Reward At the Moment Or No Internet Available!";
 		selection.ShowRewardedAd ();
 		Assert.Equal (noReward, selection.dialogTxt.text);
@@ -68,7 +62,7 @@ public class CharacterSelectionTests : Host
 
 	[Fact] // job 14
 	public void EnterAndLeaveCharacterSelection () {
-		var selection = Selection ();
+		var selection = Scenes.CharacterSelection ();
 		Engine.Run (0.02f);
 		Assert.True (selection.characters[0].activeSelf && Logged ("ShowAdmobInterstitial") && Advertisement.isInitialized);
 		selection.nextCar ();
@@ -80,12 +74,16 @@ public class CharacterSelectionTests : Host
 
 	[Fact] // job 15
 	public void PurchaseDeliveredToCharacterSelection () {
-		DeliverEach ("calvavex.ecp.", () => Selection ().onSuccess);
-		var selection = Selection ();
-		selection.toggleStorePanel (true);
-		selection.unlockBtn.SetActive (true);
-		selection.onSuccess (new Sdkbox.Product { id = "calvavex.ecp.unlockselection" });
-		Assert.True (!selection.storePanel.activeSelf && !selection.unlockBtn.activeSelf && selection.selectBtn.activeSelf);
+		DeliverEach ("calvavex.ecp.", () => Scenes.CharacterSelection ().onSuccess);
+		foreach (var id in new[] { "android.test.purchased", "calvavex.ecp.unlockselection", "calvavex.ecp.unlockall" }) {
+			Engine.Reset ();
+			var selection = Scenes.CharacterSelection ();
+			Engine.Run (0.02f);
+			selection.nextCar ();
+			selection.toggleStorePanel (true);
+			selection.onSuccess (new Sdkbox.Product { id = id });
+			Assert.True (!selection.storePanel.activeSelf && !selection.unlockBtn.activeSelf && selection.selectBtn.activeSelf && !selection.lockImg.activeSelf);
+		}
 		Assert.True (Logged ("InAppPurchase:UnlockSelection:1"));
 	}
 }

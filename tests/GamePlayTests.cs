@@ -16,8 +16,7 @@ public class GamePlayTests : Host
 		GameConstants.hitCount = 5;
 		var gpm = Level ();
 		Assert.Equal (0.3f, GameObject.FindGameObjectWithTag ("Music").GetComponent<AudioSource> ().volume);
-		gpm.nextBtn.SetActive (true);
-		Make<RewardedVideo> ();
+		Assert.True (gpm.nextBtn.activeSelf);
 		Engine.Run (0.02f);
 		Assert.True (GameConstants.hitCount == 0 && !gpm.nextBtn.activeSelf && Advertisement.isInitialized);
 		Assert.Equal (ScreenOrientation.LandscapeLeft, Screen.orientation);
@@ -68,9 +67,8 @@ public class GamePlayTests : Host
 		Assert.True (gpm.driveBtn.activeSelf && gpm.raceBtn.activeSelf && !gpm.reverseBtn.activeSelf);
 		Engine.Run (0.02f);
 		Assert.True (gpm.reverseBtn.activeSelf && gpm.brakeBtn.activeSelf && !gpm.driveBtn.activeSelf && !gpm.raceBtn.activeSelf);
-		var image = gpm.changeControlsBtn.AddComponent<Image> ();
-		gpm.steeringBtn = new Sprite ();
-		gpm.ButtonBtn = new Sprite ();
+		var image = gpm.changeControlsBtn.GetComponent<Image> ();
+		Assert.True (gpm.steeringBtn != null && gpm.ButtonBtn != null && gpm.steeringBtn != gpm.ButtonBtn);
 		gpm.changeControls ();
 		Assert.True (!RCC_Settings.Instance.useSteeringWheelForSteering && image.sprite == gpm.steeringBtn);
 		gpm.changeControls ();
@@ -101,7 +99,7 @@ public class GamePlayTests : Host
 		}
 		Assert.Equal ((1, 100), (GameConstants.hitCount, GameConstants.parkingCount));
 		Assert.True (part.transform.parent == null && !part.GetComponent<MeshCollider> ().isTrigger);
-		Assert.Equal (1, gpm.damageTxtPOS.transform.childCount);
+		Assert.True (gpm.damageTxtPOS.transform.childCount == 1 && gpm.damageTxtPOS.transform.GetChild (0).gameObject.activeInHierarchy);
 		Engine.Run (5);
 		Assert.Equal (0, gpm.damageTxtPOS.transform.childCount);
 		GameConstants.hitCount = 7;
@@ -205,7 +203,7 @@ public class GamePlayTests : Host
 	[Fact] // job 28
 	public void SkipALevelByVideo () {
 		var gpm = Level ();
-		var video = Make<RewardedVideo> ();
+		var video = Object.FindObjectOfType<RewardedVideo> ();
 		Engine.Run (0.02f);
 		RewardBasedVideoAd.Instance.adAvailable = true;
 		video.RequestRewardBasedVideo ();

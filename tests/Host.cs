@@ -11,9 +11,10 @@ using Xunit;
 
 /// <summary>
 /// Plays Unity's part for a test: an empty engine, the game's constants as at launch and the log
-/// captured. Scenes (the example's) places scripts with the fields a scene would set.
+/// captured. Scenes (the example's) places scripts with the fields a scene would set. No test's
+/// log may hold an exception that a script threw.
 /// </summary>
-public abstract class Host
+public abstract class Host : IDisposable
 {
 	static readonly FieldInfo[] constants = typeof(GameConstants).GetFields ();
 	static readonly object[] atLaunch = constants.Select (field => field.GetValue (null)).ToArray ();
@@ -23,6 +24,10 @@ public abstract class Host
 		Engine.Reset ();
 		for (int i = 0; i < constants.Length; i++) constants[i].SetValue (null, atLaunch[i]);
 		Console.SetOut (log);
+	}
+
+	public void Dispose () {
+		Assert.False (Logged ("Exception"), log.ToString ());
 	}
 
 	protected int Count (string text) {
@@ -65,10 +70,14 @@ public abstract class Host
 		Assert.True (gpm.levelFailPanel.activeSelf);
 	}
 
-	/// <summary>The GamePlay scene, with the main menu's Music object that Awake turns down.</summary>
+	/// <summary>
+	/// The GamePlay scene, with the main menu's Music object that Awake turns down and the
+	/// RewardedVideo object that the menu leaves alive.
+	/// </summary>
 	protected static GamePlayManager Level () {
 		SceneManager.LoadScene ("GamePlay");
 		new GameObject ("Music") { tag = "Music" }.AddComponent<AudioSource> ();
+		new GameObject ("RewardedVideo").AddComponent<RewardedVideo> ();
 		return Scenes.GamePlay ();
 	}
 }

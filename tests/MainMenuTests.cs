@@ -12,7 +12,7 @@ public class MainMenuTests : Host
 	public void MenuOpensOnFirstLaunch () {
 		PlayerPrefs.SetInt (GameConstants.removeAds, 1);
 		var menu = Scenes.MainMenu ();
-		menu.removeAdsBtn.SetActive (true);
+		Assert.True (menu.removeAdsBtn.activeSelf);
 		Engine.Run (0.04f);
 		Assert.Equal (1, PlayerPrefs.GetInt (GameConstants.unlockedLevels));
 		Assert.Equal (0, PlayerPrefs.GetInt (GameConstants.currency, -1));
@@ -123,7 +123,7 @@ public class MainMenuTests : Host
 	public void PurchaseDeliveredToMenu () {
 		DeliverEach ("calvavex.dcp.", () => Scenes.MainMenu ().onSuccess);
 		var menu = Scenes.MainMenu ();
-		menu.removeAdsBtn.SetActive (true);
+		Assert.True (menu.removeAdsBtn.activeSelf);
 		menu.onSuccess (new Sdkbox.Product { id = "calvavex.dcp.unlockall" });
 		Assert.False (menu.removeAdsBtn.activeSelf);
 		Assert.True (Logged ("HideAdmob") && Logged ("InAppPurchase:unlockAll:1"));
