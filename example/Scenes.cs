@@ -27,6 +27,15 @@ public static class Scenes {
 		return script;
 	}
 
+	/// <summary>That many new objects, named name1, name2...</summary>
+	public static GameObject[] Objects (string name, int count) {
+		var objects = new GameObject[count];
+		for (int i = 0; i < count; i++) {
+			objects[i] = new GameObject (name + (i + 1));
+		}
+		return objects;
+	}
+
 	/// <summary>An object that the host's collisions use: a Rigidbody and a Collider.</summary>
 	public static GameObject Body (string name, string tag) {
 		var body = new GameObject (name) { tag = tag };
@@ -42,10 +51,7 @@ public static class Scenes {
 		new GameObject ("RewardedVideo").AddComponent<RewardedVideo> ();
 		var menu = Place<MainMenu> ("MainMenu");
 		menu.removeAdsBtn.SetActive (true);
-		menu.cars = new GameObject[5];
-		for (int i = 0; i < menu.cars.Length; i++) {
-			menu.cars[i] = new GameObject ("Car" + (i + 1));
-		}
+		menu.cars = Objects ("Car", 5);
 		var policy = Place<PrivacyPolicy> ("PrivacyPolicy");
 		policy.privacyLink = "https://example.com/privacy-policy";
 		return menu;
@@ -58,10 +64,7 @@ public static class Scenes {
 	/// <summary>The character selection: the script browses seven characters.</summary>
 	public static CharacterSelection CharacterSelection () {
 		var selection = Place<CharacterSelection> ("CharacterSelection");
-		selection.characters = new GameObject[7];
-		for (int i = 0; i < selection.characters.Length; i++) {
-			selection.characters[i] = new GameObject ("Character" + (i + 1));
-		}
+		selection.characters = Objects ("Character", 7);
 		return selection;
 	}
 

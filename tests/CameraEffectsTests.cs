@@ -68,7 +68,7 @@ public class CameraEffectsTests : Host
 		lights.firstLights = new[] { new GameObject ("first").AddComponent<Light> () };
 		lights.secondLights = new[] { new GameObject ("second").AddComponent<Light> () };
 		var arrows = Make<DirectionArrowAnim> ();
-		arrows.Arrows = Objects (3);
+		arrows.Arrows = Scenes.Objects ("item", 3);
 		Engine.Run (0.02f);
 		Assert.True (lights.firstLights[0].gameObject.activeSelf && !lights.secondLights[0].gameObject.activeSelf);
 		Engine.Run (0.5f);

@@ -42,12 +42,6 @@ public abstract class Host : IDisposable
 		return Scenes.Place<T> (typeof(T).Name, tag);
 	}
 
-	protected static GameObject[] Objects (int count) {
-		var objects = new GameObject[count];
-		for (int i = 0; i < count; i++) objects[i] = new GameObject ("item" + (i + 1));
-		return objects;
-	}
-
 	/// <summary>
 	/// Hands each product to onSuccess in a new scene, as the store would on a purchase, and checks
 	/// the prefs it sets: remove ads, the cars (car1 and car6) and the unlocked levels.
