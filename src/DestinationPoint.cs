@@ -79,7 +79,7 @@ public class DestinationPoint : MonoBehaviour {
         gpm.player.SetActive(true);
         gpm.mainCanvas.SetActive(true);
         gpm.mainCam.SetActive(true);
-        Invoke("Complete2", 9f);
+        Invoke("Complete", 9f);
     }
     public void Complete()
     {

@@ -33,6 +33,12 @@ public class LevelObjectsTests : Host
 		Engine.Run (6);
 		Assert.True (GameConstants.isLevelComplete && gpm.mainCanvas.activeSelf);
 		Assert.Equal (1, Count ("Complete GamePlay"));
+		Time.timeScale = 1;
+		var last = Make<DestinationPoint> ();
+		last.gpm = gpm;
+		last.Complete2 ();
+		Engine.Run (9);
+		Assert.Equal (2, Count ("Complete GamePlay"));
 	}
 
 	[Fact] // job 32
