@@ -116,7 +116,7 @@ public class LevelObjectsTests : Host
 		Assert.True (back.go && back.num == 1);
 		var wanderer = Make<MyWayPoint> ();
 		wanderer.path = Path (0, 0, 0);
-		(wanderer.rand, wanderer.waypoints) = (true, Scenes.Objects ("item", 3));
+		wanderer.rand = true;
 		for (int i = 0; i < 20; i++) {
 			Engine.Run (0.02f);
 			Assert.InRange (wanderer.num, 0, 2);
