@@ -4,7 +4,7 @@ public class DestructibleParts : MonoBehaviour
 {
 
     public GameObject[] carParts;
-    int partNum1, partNum2;
+    int collisionCount, poleHitCount;
     GamePlayManager gpm;
     void Start()
     {
@@ -21,20 +21,20 @@ public class DestructibleParts : MonoBehaviour
     {
         if (this.gameObject.tag == "part" && other.gameObject.tag == "pole")
         {
-            if (partNum2 == 2)
+            if (poleHitCount == 2)
             {
                 this.gameObject.transform.parent = null;
                 this.gameObject.GetComponent<MeshCollider>().isTrigger = false;
                 this.gameObject.GetComponent<Rigidbody>().isKinematic = false;
                 GameConstants.hitCount++;
                 GameConstants.parkingCount += 100;
-                GameObject txt = Instantiate(gpm.damageTxt, gpm.damageTxtPOS.transform.position, gpm.damageTxtPOS.transform.rotation) as GameObject;
+                GameObject txt = Instantiate(gpm.damageTxt, gpm.damageTxtPOS.transform.position, gpm.damageTxtPOS.transform.rotation);
                 txt.transform.parent = gpm.damageTxtPOS.transform;
                 Destroy(txt, 5f);
             }
             else
             {
-                partNum2++;
+                poleHitCount++;
             }
         }
     }
@@ -46,7 +46,7 @@ public class DestructibleParts : MonoBehaviour
     {
         if (this.gameObject.tag == "part")
         {
-            if (partNum1 == 2)
+            if (collisionCount == 2)
             {
                 this.gameObject.transform.parent = null;
                 this.gameObject.GetComponent<MeshCollider>().isTrigger = false;
@@ -54,7 +54,7 @@ public class DestructibleParts : MonoBehaviour
             }
             else
             {
-                partNum1++;
+                collisionCount++;
             }
         }
     }
