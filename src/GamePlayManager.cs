@@ -62,7 +62,7 @@ public class GamePlayManager : MonoBehaviour {
 
 	// Control Handling
 	private bool steeringCheck;
-	private RewardedVideo rewardBasedVideoAd;
+	private RewardedVideo rewardedVideo;
 	public bool updateCheck = true;
 	public int startCount = 1;
 
@@ -86,7 +86,7 @@ public class GamePlayManager : MonoBehaviour {
 			nextBtn.SetActive (false);
 		}
 			
-		rewardBasedVideoAd = FindObjectOfType<RewardedVideo>();
+		rewardedVideo = FindObjectOfType<RewardedVideo>();
 		// The request waits 1 s, which leaves other objects time to run their own Start first.
 		Invoke ("RequestRewardedVideo", 1);
 
@@ -197,10 +197,10 @@ public class GamePlayManager : MonoBehaviour {
 		
 	void RequestRewardedVideo()
 	{
-		rewardBasedVideoAd.RequestRewardBasedVideo();
+		rewardedVideo.RequestRewardBasedVideo();
 	}
 public void  showAdmobRewardedVideo () {
-	rewardBasedVideoAd.showAdmobRewardedVideo();
+	rewardedVideo.showAdmobRewardedVideo();
 		}
 	void Awake () {
 		GameObject.FindGameObjectWithTag ("Music").GetComponent<AudioSource>().volume = 0.3f;
@@ -282,7 +282,7 @@ if (GameConstants.activeCharacter <3){
 	public void resumeGame () {
 		// pauseCheck clears 0.4 s after timeScale is back to 1, so for that short time other code
 		// still sees the game as paused.
-		Invoke ("testing1", 0.4f);
+		Invoke ("clearPauseCheck", 0.4f);
 		listener.enabled = true;
 		BtnSound.Play ();
 		Time.timeScale = 1;
@@ -290,7 +290,7 @@ if (GameConstants.activeCharacter <3){
 		pausePanel.SetActive (false);
 	}
 
-	public void testing1 () {
+	public void clearPauseCheck () {
 		GameConstants.pauseCheck = false;
 	}
 
