@@ -54,14 +54,12 @@ public class RewardedVideo : MonoBehaviour {
 
     public void HandleRewardBasedVideoFailedToLoad(object sender, AdFailedToLoadEventArgs args)
     {
-        GamePlayManager gamePlayManager = FindObjectOfType<GamePlayManager>();
         Debug.Log("Admob RewardedVideo FailedToLoad");
         Debug.Log("Admob RewardedVideo FailedToLoad 2");
     }
 
     public void HandleOnAdLoaded(object sender, System.EventArgs args)
     {
-        GamePlayManager gamePlayManager = FindObjectOfType<GamePlayManager>();
         Debug.Log("OnAdLoaded event received.");
         Debug.Log("OnAdLoaded event received. 2");
     }
