@@ -7,9 +7,9 @@ public class OrbitCam: MonoBehaviour {
 	public float ySpeed = 120.0f;
 	public float yMinLimit = -20.0f;
 	public float yMaxLimit = 80.0f;
-	public float distanceMin = .5f; public float distanceMax = 15f; public float smoothTime = 2f; public
+	public float distanceMin = .5f; public float distanceMax = 15f; public float smoothTime = 2f;
 	
-	float smoothFactor = 0.02f; float rotationYAxis = 0.0f; float rotationXAxis = 0.0f; float velocityX = 0.0f; float velocityY = 0.0f;
+	public float smoothFactor = 0.02f; float rotationYAxis = 0.0f; float rotationXAxis = 0.0f; float velocityX = 0.0f; float velocityY = 0.0f;
 
 	void Start() {
 		Vector3 angles = transform.eulerAngles;
@@ -31,9 +31,7 @@ public class OrbitCam: MonoBehaviour {
 			rotationYAxis += velocityX;
 			rotationXAxis -= velocityY;
 			rotationXAxis = ClampAngle(rotationXAxis, yMinLimit, yMaxLimit);
-			Quaternion fromRotation = Quaternion.Euler(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, 0);
-			Quaternion toRotation = Quaternion.Euler(rotationXAxis, rotationYAxis, 0);
-			Quaternion rotation = toRotation;
+			Quaternion rotation = Quaternion.Euler(rotationXAxis, rotationYAxis, 0);
 
 			Vector3 negDistance = new Vector3(0.0f, 0.0f, -distance);
 			Vector3 position = rotation * negDistance + target.position;
